@@ -1,0 +1,11 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public class Jobs {
+	[Fact]
+	public void Menu () {
+		Host.Start ("Menu");
+	}
+}
