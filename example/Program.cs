@@ -31,6 +31,7 @@ public static class Host {
 			statics [i].SetValue (null, launch [i]);
 		Engine.Reset ();
 		Application.loadedLevelName = level;
+		built = null;
 		Frame ();
 	}
 
