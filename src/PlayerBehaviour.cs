@@ -162,7 +162,8 @@ public class PlayerBehaviour : MonoBehaviour {
 			// Starts one past the last bubble because the immediate first ChangeBubbleIndex call
 			// steps it down to the last one.
 			currentBubbleIndex = bubbles.Length;
-			InvokeRepeating ("ChangeBubbleIndex", 0.0f, timePerBubble);
+			ChangeBubbleIndex ();
+			InvokeRepeating ("ChangeBubbleIndex", timePerBubble, timePerBubble);
 
 			oxygen.SetActive (true);
 

@@ -129,7 +129,8 @@ public class Jobs {
 	public void Diving_fogs_lightens_gravity_uses_the_oxygen_and_drowning_respawns () {
 		Host.Start ("MainScene_0");
 		Transform player = Find ("Player").transform;
-		Run ("Vertical 1", "Vertical 0", "enter Water");
+		Run ("Vertical 1", "Vertical 0");
+		Assert.DoesNotContain ("Error", Output (() => Run ("enter Water")));
 		Assert.True (RenderSettings.fog);
 		Assert.Equal (-3.27f, Physics.gravity.y, 2);
 		Run ("wait 1.5");
