@@ -10,7 +10,7 @@ public class RandomColor : MonoBehaviour {
 
     void Start () {
         // Only objects with a renderer present at Start get ChangeColor; later spawns do not.
-        GameObject[] objs = FindObjectsOfType<GameObject>() as GameObject[];
+        GameObject[] objs = FindObjectsOfType<GameObject>();
         for(int i=0; i < objs.Length; i++)
         {
             if(objs[i].GetComponent<Renderer>() != null)

@@ -42,7 +42,7 @@ public class Retry : MonoBehaviour {
     {
         // Each step adds 1/30/2 ≈ 0.0167, so about 60 steps at 30 per second reach full alpha in 2
         // s.
-        alpha += 1 / (float)fps / fadeDuration;
+        alpha += 1 / fps / fadeDuration;
         text.color = new Color(1f, 1f, 1f, alpha);
         // Alpha overshoots 1 slightly before being clamped, then holds for stayTime seconds before
         // fading out.
@@ -59,7 +59,7 @@ public class Retry : MonoBehaviour {
 	}
 
 	private void FadeOut() {
-		alpha -= 1 / (float)fps / fadeDuration;
+		alpha -= 1 / fps / fadeDuration;
 		text.color = new Color (1f, 1f, 1f, alpha);
 		// The text stays enabled at alpha 0.
 		if (alpha < 0.0f) {
